@@ -169,7 +169,7 @@ namespace OfficeOpt
                     // With no target folder given, the default is a new sibling folder named after
                     // the file plus a timestamp. For example, "C:\a\x.xlsx" gives
                     // "C:\a\x_<stamp>".
-                    targetFolderPath = Path.Combine(Path.GetDirectoryName(filePath), Path.GetFileNameWithoutExtension(filePath) + "_" + Common.Gettimestamp());
+                    targetFolderPath = Path.Combine(Path.GetDirectoryName(filePath), Path.GetFileNameWithoutExtension(filePath) + "_" + Common.GetTimeStamp());
                 }
 
                 if (!Directory.Exists(targetFolderPath))
@@ -362,7 +362,7 @@ namespace OfficeOpt
                 {
                     // The default output folder follows the same rule as BookSplit: a sibling
                     // folder named after the file plus a timestamp.
-                    targetFolderPath = Path.Combine(Path.GetDirectoryName(filePath), Path.GetFileNameWithoutExtension(filePath) + "_" + Common.Gettimestamp());
+                    targetFolderPath = Path.Combine(Path.GetDirectoryName(filePath), Path.GetFileNameWithoutExtension(filePath) + "_" + Common.GetTimeStamp());
                 }
 
                 if (!Directory.Exists(targetFolderPath))
@@ -457,7 +457,7 @@ namespace OfficeOpt
             {
                 if (string.IsNullOrEmpty(targetFolderPath))
                 {
-                    targetFolderPath = Path.Combine(Path.GetDirectoryName(filePath), Path.GetFileNameWithoutExtension(filePath) + "_" + Common.Gettimestamp());
+                    targetFolderPath = Path.Combine(Path.GetDirectoryName(filePath), Path.GetFileNameWithoutExtension(filePath) + "_" + Common.GetTimeStamp());
                 }
 
                 if (!Directory.Exists(targetFolderPath))
@@ -533,7 +533,7 @@ namespace OfficeOpt
             {
                 if (string.IsNullOrEmpty(targetFolderPath))
                 {
-                    targetFolderPath = Path.Combine(Path.GetDirectoryName(filePath), Path.GetFileNameWithoutExtension(filePath) + "_" + Common.Gettimestamp());
+                    targetFolderPath = Path.Combine(Path.GetDirectoryName(filePath), Path.GetFileNameWithoutExtension(filePath) + "_" + Common.GetTimeStamp());
                 }
 
                 if (!Directory.Exists(targetFolderPath))
@@ -679,9 +679,9 @@ namespace OfficeOpt
             headingName = Path.GetInvalidFileNameChars().Aggregate(headingName, (current, invalidFileNameChar)
                 => current.Replace(invalidFileNameChar, ' ')).Trim();
 
-            // The backslash separator is fixed here, unlike MergeDocument. For example, index 2
-            // and heading "Intro" give "dir\name(2Intro).docx".
-            var word = $"{directoryName}\\{nameWithoutExtension}({heading1Index}{headingName})" + ".docx";
+            // The platform's separator is used, as in MergeDocument. For example, index 2 and
+            // heading "Intro" give "dir/name(2Intro).docx".
+            var word = $"{directoryName}{Path.DirectorySeparatorChar}{nameWithoutExtension}({heading1Index}{headingName})" + ".docx";
             newDocument.Save(word);
             list.Add(word);
 
