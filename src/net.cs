@@ -394,9 +394,10 @@ namespace OfficeOpt
                     Aspose.Words.Document targetBook = new Aspose.Words.Document();
                     Aspose.Words.DocumentBuilder targetWord = new Aspose.Words.DocumentBuilder(targetBook);
                     Aspose.Words.Node targetpic = targetBook.ImportNode(pic, true);
-                    // A new Document already holds one empty section, so the imported section
-                    // follows that empty one in the output.
+                    // A new Document already holds one empty section. It is removed after the
+                    // import, so the file holds only the imported section.
                     targetBook.AppendChild(targetpic);
+                    targetBook.RemoveChild(targetBook.FirstChild);
                     targetBook.Save(newFilePath);
 
                     if (File.Exists(newFilePath))
@@ -563,6 +564,7 @@ namespace OfficeOpt
                     Aspose.Words.DocumentBuilder targetWord = new Aspose.Words.DocumentBuilder(targetBook);
                     Aspose.Words.Node targetpic = targetBook.ImportNode(pic, true);
                     targetBook.AppendChild(targetpic);
+                    targetBook.RemoveChild(targetBook.FirstChild);
                     targetBook.Save(newFilePath);
 
                     if (File.Exists(newFilePath))
@@ -639,7 +641,13 @@ namespace OfficeOpt
                             {
                                 // Before the new heading is imported, the content gathered so far
                                 // is saved. SaveDocument then empties newDocument, so a fresh
-                                // section is needed for what follows.
+                                // section is needed for what follows. A section prepared for
+                                // this heading but still empty is dropped, so the part does not
+                                // end in a blank section.
+                                if (currentSection.Body.FirstChild == null)
+                                {
+                                    newDocument.RemoveChild(currentSection);
+                                }
                                 SaveDocument(currentHeading1Paragraph, directoryName, nameWithoutExtension, heading1Index, newDocument, resultFiles);
                                 // 保存新文档后，重新创建一个Section
                                 currentSection = PrepareCurrentSection(newDocument, section, importer);
@@ -660,9 +668,9 @@ namespace OfficeOpt
             catch (System.Exception ex)
             {
                 Logger.Error(Application, "拆分文档失败:", ex);
-                // On error, the files already written are left on disk and their paths are
-                // returned. The caller cannot tell a partial result from a full one.
-                return resultFiles;
+                // On error, the files already written are left on disk and null is returned, so
+                // the caller can tell a failure from a full result.
+                return null;
             }
         }
 

@@ -53,6 +53,14 @@ namespace OfficeOpt.Tests
             }
         }
 
+        private static int SectionCount(string path)
+        {
+            using (WordprocessingDocument document = WordprocessingDocument.Open(path, false))
+            {
+                return document.MainDocumentPart.Document.Body.Descendants<SectionProperties>().Count();
+            }
+        }
+
         private static string TwoSections()
         {
             return MakeDoc(ExcelOptTests.NewFolder(), "r.docx", "H", new[] { "one" }, new[] { "two" });
@@ -68,7 +76,7 @@ namespace OfficeOpt.Tests
         }
 
         [Fact]
-        public void WordSplit_AndWordSplitByNum_WriteAFilePerSectionAfterTheEmptyOne()
+        public void WordSplit_AndWordSplitByNum_WriteOneFilePerSection()
         {
             string path = TwoSections();
 
@@ -76,6 +84,7 @@ namespace OfficeOpt.Tests
             {
                 Assert.True(result.resBool, result.resStr);
                 Assert.Equal(new[] { "one|header:H", "two|header:H" }, result.extResults.Select(part => Read(part.resStr)));
+                Assert.All(result.extResults, part => Assert.Equal(1, SectionCount(part.resStr)));
             }
         }
 
@@ -96,13 +105,14 @@ namespace OfficeOpt.Tests
         public void BreakDocument_WritesOnePartPerHeading1()
         {
             string folder = ExcelOptTests.NewFolder();
-            string path = MakeDoc(folder, "r.docx", "H", new[] { "lead", "# Intro", "body", "# Next", "end" });
+            string path = MakeDoc(folder, "r.docx", "H", new[] { "lead", "# Intro", "body", "# Next", "end" }, new[] { "# Last" });
 
             List<string> parts = new WordOpt().BreakDocument(path, folder, "r");
 
-            Assert.Equal(new[] { Path.Combine(folder, "r(1Intro).docx"), Path.Combine(folder, "r(2Next).docx") }, parts);
+            Assert.Equal(new[] { Path.Combine(folder, "r(1Intro).docx"), Path.Combine(folder, "r(2Next).docx"), Path.Combine(folder, "r(3Last).docx") }, parts);
             Assert.Equal("lead|Intro|body|header:H", Read(parts[0]));
             Assert.Equal("Next|end|header:H", Read(parts[1]));
+            Assert.Equal(1, SectionCount(parts[1]));
         }
 
         [Fact]
@@ -118,7 +128,7 @@ namespace OfficeOpt.Tests
         }
 
         [Fact]
-        public void MissingFile_SplitRemovesItsFolder_AndBreakDocumentReturnsNothing()
+        public void MissingFile_SplitRemovesItsFolder_AndBreakDocumentReturnsNull()
         {
             string folder = ExcelOptTests.NewFolder();
             string missing = Path.Combine(folder, "missing.docx");
@@ -128,7 +138,7 @@ namespace OfficeOpt.Tests
             Assert.False(result.resBool);
             Assert.StartsWith("false|Error,", result.resStr);
             Assert.False(Directory.Exists(Path.Combine(folder, "parts")));
-            Assert.Empty(new WordOpt().BreakDocument(missing, folder, "missing"));
+            Assert.Null(new WordOpt().BreakDocument(missing, folder, "missing"));
         }
     }
 }
