@@ -61,26 +61,12 @@ namespace OfficeOpt.Tests
             }
         }
 
-        private static string TwoSections()
-        {
-            return MakeDoc(ExcelOptTests.NewFolder(), "r.docx", "H", new[] { "one" }, new[] { "two" });
-        }
-
         [Fact]
-        public void WordSplitBySection_WritesOneFilePerSection()
+        public void WordSplit_WordSplitBySection_AndWordSplitByNum_WriteOneFilePerSection()
         {
-            ModWordSplit result = new WordOpt().WordSplitBySection(TwoSections());
+            string path = MakeDoc(ExcelOptTests.NewFolder(), "r.docx", "H", new[] { "one" }, new[] { "two" });
 
-            Assert.True(result.resBool, result.resStr);
-            Assert.Equal(new[] { "one|header:H", "two|header:H" }, result.extResults.Select(part => Read(part.resStr)));
-        }
-
-        [Fact]
-        public void WordSplit_AndWordSplitByNum_WriteOneFilePerSection()
-        {
-            string path = TwoSections();
-
-            foreach (ModWordSplit result in new[] { new WordOpt().WordSplit(path), new WordOpt().WordSplitByNum(path, 1, 1) })
+            foreach (ModWordSplit result in new[] { new WordOpt().WordSplit(path), new WordOpt().WordSplitBySection(path), new WordOpt().WordSplitByNum(path, 1, 1) })
             {
                 Assert.True(result.resBool, result.resStr);
                 Assert.Equal(new[] { "one|header:H", "two|header:H" }, result.extResults.Select(part => Read(part.resStr)));
