@@ -39,7 +39,6 @@ namespace OfficeOpt
             try
             {
                 //先获得文件夹目录
-                string targetPath = string.Empty;
                 // basePath is static and is rewritten on every call, so concurrent calls share it.
                 // It is only read again to build targeDownPath.
                 basePath = AppDomain.CurrentDomain.BaseDirectory;   //当前应用程序根目录
@@ -50,9 +49,6 @@ namespace OfficeOpt
                 {
                     Directory.CreateDirectory(targeDownPath);
                 }
-                // If filePath is absolute, Path.Combine returns filePath unchanged. targetPath is
-                // not used afterwards.
-                targetPath = Path.Combine(targeDownPath, filePath);   //另存为的地址
 
                 Workbook mainWorkBook = new Workbook(filePath);
                 Workbook secondWorkBook = new Workbook(secondFilePath);
@@ -183,9 +179,6 @@ namespace OfficeOpt
                 var mainWorkBook = new Workbook(filePath);
                 var sheets = mainWorkBook.Worksheets;
 
-                int iseq = 0;  //序列号
-                int isuccess = 0;   //处理结果
-
                 List<ExtResult> extResults = new List<ExtResult>();
                 foreach (Worksheet sheet in sheets)
                 {
@@ -198,7 +191,6 @@ namespace OfficeOpt
                     // 新建一个工作簿
                     Workbook targetBook = new Workbook();
                     // 获取工作簿的 工作表
-                    var tempSheets = targetBook.Worksheets;
                     // A new Workbook starts with one sheet. Copying into it replaces that sheet's
                     // content, so each output file holds exactly one sheet.
                     Worksheet tempSheet = targetBook.Worksheets[0];
@@ -212,7 +204,6 @@ namespace OfficeOpt
                     {
                         tempResult.resBool = true;
                         tempResult.resStr = newFilePath;
-                        isuccess += 1;
                     }
                     else
                     {
@@ -222,8 +213,6 @@ namespace OfficeOpt
                     }
 
                     extResults.Add(tempResult);
-
-                    iseq += 1;
                 }
                 extResult.extResults = extResults;
                 // resBool is true once the loop finishes, even if some entries in extResults
@@ -341,8 +330,6 @@ namespace OfficeOpt
     /// </summary>
     public class WordOpt
     {
-        // 设置基本路径
-        private static string basePath;
         private static readonly string Application = "AspExcel";
 
         public WordOpt()
@@ -376,9 +363,6 @@ namespace OfficeOpt
                 var WordsDoc = new Aspose.Words.Document(filePath);
                 var pics = WordsDoc.ChildNodes;
 
-                int iseq = 0;  //序列号
-                int isuccess = 0;   //处理结果
-
 
                 List<ExtResult> extResults = new List<ExtResult>();
                 // Each top-level child of the document (normally a Section) becomes its own file.
@@ -392,7 +376,6 @@ namespace OfficeOpt
                     // the same path.
                     string newFilePath = Path.Combine(targetFolderPath, Path.GetFileNameWithoutExtension(filePath) + "_" + Common.GetTimeStamp() + Path.GetExtension(filePath));
                     Aspose.Words.Document targetBook = new Aspose.Words.Document();
-                    Aspose.Words.DocumentBuilder targetWord = new Aspose.Words.DocumentBuilder(targetBook);
                     Aspose.Words.Node targetpic = targetBook.ImportNode(pic, true);
                     // A new Document already holds one empty section. It is removed after the
                     // import, so the file holds only the imported section.
@@ -404,11 +387,9 @@ namespace OfficeOpt
                     {
                         tempResult.resBool = true;
                         tempResult.resStr = newFilePath;
-                        isuccess += 1;
                     }
 
                     extResults.Add(tempResult);
-                    iseq += 1;
                 }
                 extResult.extResults = extResults;
                 // resBool is true once every node has been processed. The per-file outcome lives
@@ -470,9 +451,6 @@ namespace OfficeOpt
                 var WordsDoc = new Aspose.Words.Document(filePath);
                 var pics = WordsDoc.ChildNodes;
 
-                int iseq = 0;  //序列号
-                int isuccess = 0;   //处理结果
-
 
                 List<ExtResult> extResults = new List<ExtResult>();
                 foreach (Aspose.Words.Node pic in pics)
@@ -481,7 +459,6 @@ namespace OfficeOpt
 
                     string newFilePath = Path.Combine(targetFolderPath, Path.GetFileNameWithoutExtension(filePath) + "_" + Common.GetTimeStamp() + Path.GetExtension(filePath));
                     Aspose.Words.Document targetBook = new Aspose.Words.Document();
-                    Aspose.Words.DocumentBuilder targetWord = new Aspose.Words.DocumentBuilder(targetBook);
                     Aspose.Words.Node targetpic = targetBook.ImportNode(pic, true);
 
 
@@ -496,11 +473,9 @@ namespace OfficeOpt
                     {
                         tempResult.resBool = true;
                         tempResult.resStr = newFilePath;
-                        isuccess += 1;
                     }
 
                     extResults.Add(tempResult);
-                    iseq += 1;
                 }
                 extResult.extResults = extResults;
                 extResult.resBool = true;
@@ -547,9 +522,6 @@ namespace OfficeOpt
 
                 var pics = WordsDoc.ChildNodes;
 
-                int iseq = 0;  //序列号
-                int isuccess = 0;   //处理结果
-
 
 
                 List<ExtResult> extResults = new List<ExtResult>();
@@ -561,7 +533,6 @@ namespace OfficeOpt
 
                     string newFilePath = Path.Combine(targetFolderPath, Path.GetFileNameWithoutExtension(filePath) + "_" + Common.GetTimeStamp() + Path.GetExtension(filePath));
                     Aspose.Words.Document targetBook = new Aspose.Words.Document();
-                    Aspose.Words.DocumentBuilder targetWord = new Aspose.Words.DocumentBuilder(targetBook);
                     Aspose.Words.Node targetpic = targetBook.ImportNode(pic, true);
                     targetBook.AppendChild(targetpic);
                     targetBook.RemoveChild(targetBook.FirstChild);
@@ -571,11 +542,9 @@ namespace OfficeOpt
                     {
                         tempResult.resBool = true;
                         tempResult.resStr = newFilePath;
-                        isuccess += 1;
                     }
 
                     extResults.Add(tempResult);
-                    iseq += 1;
                 }
                 extResult.extResults = extResults;
                 extResult.resBool = true;
@@ -732,8 +701,7 @@ namespace OfficeOpt
             // paths must be non-empty, because paths[0] is read unguarded. The merged file is
             // written beside the first input, and newFileName should include its extension.
             string directory = Path.GetDirectoryName(paths[0]);
-            var ResumeDir = directory;
-            var saveFileName = $"{ResumeDir}{Path.DirectorySeparatorChar}{newFileName}";
+            var saveFileName = $"{directory}{Path.DirectorySeparatorChar}{newFileName}";
             var doc = new Aspose.Words.Document(paths[0]);
 
             if (paths.Count > 1)

@@ -360,14 +360,4 @@ namespace Aspose.Words
             return destination.ImportNode(node, deep, mode);
         }
     }
-
-    /// <summary>
-    /// OfficeOpt only constructs it.
-    /// </summary>
-    public class DocumentBuilder
-    {
-        public DocumentBuilder(Document document)
-        {
-        }
-    }
 }
