@@ -40,14 +40,14 @@ namespace OfficeOpt
             {
                 //先获得文件夹目录
                 // basePath is static and is rewritten on every call, so concurrent calls share it.
-                // It is only read again to build targeDownPath.
+                // It is only read again to build targetDownPath.
                 basePath = AppDomain.CurrentDomain.BaseDirectory;   //当前应用程序根目录
                 // The folder is named by year and month, for example "DownExcel/2024-05". It is
                 // created even though the save path below never uses it.
-                string targeDownPath = Path.Combine(basePath, "DownExcel", DateTime.Now.ToString("yyyy-MM"));    //目标存储路径
-                if (!Directory.Exists(targeDownPath))
+                string targetDownPath = Path.Combine(basePath, "DownExcel", DateTime.Now.ToString("yyyy-MM"));    //目标存储路径
+                if (!Directory.Exists(targetDownPath))
                 {
-                    Directory.CreateDirectory(targeDownPath);
+                    Directory.CreateDirectory(targetDownPath);
                 }
 
                 Workbook mainWorkBook = new Workbook(filePath);
@@ -361,13 +361,13 @@ namespace OfficeOpt
                 }
 
                 var WordsDoc = new Aspose.Words.Document(filePath);
-                var pics = WordsDoc.ChildNodes;
+                var nodes = WordsDoc.ChildNodes;
 
 
                 List<ExtResult> extResults = new List<ExtResult>();
                 // Each top-level child of the document (normally a Section) becomes its own file.
                 // This splits by section, not by page.
-                foreach (Aspose.Words.Node pic in pics)
+                foreach (Aspose.Words.Node node in nodes)
                 {
                     ExtResult tempResult = new ExtResult();
 
@@ -376,10 +376,10 @@ namespace OfficeOpt
                     // the same path.
                     string newFilePath = Path.Combine(targetFolderPath, Path.GetFileNameWithoutExtension(filePath) + "_" + Common.GetTimeStamp() + Path.GetExtension(filePath));
                     Aspose.Words.Document targetBook = new Aspose.Words.Document();
-                    Aspose.Words.Node targetpic = targetBook.ImportNode(pic, true);
+                    Aspose.Words.Node importedNode = targetBook.ImportNode(node, true);
                     // A new Document already holds one empty section. It is removed after the
                     // import, so the file holds only the imported section.
-                    targetBook.AppendChild(targetpic);
+                    targetBook.AppendChild(importedNode);
                     targetBook.RemoveChild(targetBook.FirstChild);
                     targetBook.Save(newFilePath);
 
@@ -449,20 +449,20 @@ namespace OfficeOpt
                 }
 
                 var WordsDoc = new Aspose.Words.Document(filePath);
-                var pics = WordsDoc.ChildNodes;
+                var nodes = WordsDoc.ChildNodes;
 
 
                 List<ExtResult> extResults = new List<ExtResult>();
-                foreach (Aspose.Words.Node pic in pics)
+                foreach (Aspose.Words.Node node in nodes)
                 {
                     ExtResult tempResult = new ExtResult();
 
                     string newFilePath = Path.Combine(targetFolderPath, Path.GetFileNameWithoutExtension(filePath) + "_" + Common.GetTimeStamp() + Path.GetExtension(filePath));
                     Aspose.Words.Document targetBook = new Aspose.Words.Document();
-                    Aspose.Words.Node targetpic = targetBook.ImportNode(pic, true);
+                    Aspose.Words.Node importedNode = targetBook.ImportNode(node, true);
 
 
-                    targetBook.AppendChild(targetpic);
+                    targetBook.AppendChild(importedNode);
                     // This drops the default empty section that a new Document starts with, so the
                     // file holds only the imported section.
                     targetBook.RemoveChild(targetBook.FirstChild);
@@ -520,21 +520,21 @@ namespace OfficeOpt
 
                 var WordsDoc = new Aspose.Words.Document(filePath);
 
-                var pics = WordsDoc.ChildNodes;
+                var nodes = WordsDoc.ChildNodes;
 
 
 
                 List<ExtResult> extResults = new List<ExtResult>();
                 // indexNum and endNum are not read. Every top-level node is written out, the same
                 // as WordSplit.
-                foreach (Aspose.Words.Node pic in pics)
+                foreach (Aspose.Words.Node node in nodes)
                 {
                     ExtResult tempResult = new ExtResult();
 
                     string newFilePath = Path.Combine(targetFolderPath, Path.GetFileNameWithoutExtension(filePath) + "_" + Common.GetTimeStamp() + Path.GetExtension(filePath));
                     Aspose.Words.Document targetBook = new Aspose.Words.Document();
-                    Aspose.Words.Node targetpic = targetBook.ImportNode(pic, true);
-                    targetBook.AppendChild(targetpic);
+                    Aspose.Words.Node importedNode = targetBook.ImportNode(node, true);
+                    targetBook.AppendChild(importedNode);
                     targetBook.RemoveChild(targetBook.FirstChild);
                     targetBook.Save(newFilePath);
 
